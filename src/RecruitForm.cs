@@ -145,7 +145,7 @@ namespace T3Kindoms
             this.stopbtn = new Button();
             this.bluecheck = new CheckBox();
             this.recruitTimer = new Timer(this.components);
-            this.listView1 = new ListView();
+            this.listView1 = new DoubleBufferListView();
             this.panel1.SuspendLayout();
             ((ISupportInitialize)(this.timespan)).BeginInit();
             this.SuspendLayout();
