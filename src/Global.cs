@@ -238,11 +238,6 @@ namespace T3Kindoms
             cookies.Add(res.Cookies);   //此句不可遗漏
             Stream resStream = res.GetResponseStream();
 
-            req.Abort();
-            res.Close();
-
-
-
             return resStream;
         }
 
