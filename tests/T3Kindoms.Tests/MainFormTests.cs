@@ -28,12 +28,8 @@ namespace T3Kindoms.Tests
             {
                 form.Show();
                 Support.Field<TextBox>(form, "cdkeybox").Text = "12345";
-                bool pressed = false;
-                Assert.Equal(new[] { "您输入的CDKEY不正确，请确认是否输入了完整的CDKEY？" }, Support.Pump(() =>
-                {
-                    Support.Field<Button>(form, "vipbtn").PerformClick();
-                    pressed = true;
-                }, () => pressed));
+                Assert.Equal(new[] { "您输入的CDKEY不正确，请确认是否输入了完整的CDKEY？" },
+                    Support.Pump(Support.Field<Button>(form, "vipbtn").PerformClick, () => true));
                 Assert.False(File.Exists(Directory.GetCurrentDirectory() + "\\CDKEY.dll"));
             }
         }

@@ -32,9 +32,9 @@ namespace T3Kindoms.Tests
 
         /// <summary>
         /// Runs start, then pumps messages until done holds or ten seconds pass. Every message box
-        /// that opens meanwhile is answered and its text returned.
+        /// that opens meanwhile is answered OK and its text returned.
         /// </summary>
-        public static List<string> Pump(Action start, Func<bool> done, DialogResult answer = DialogResult.OK)
+        public static List<string> Pump(Action start, Func<bool> done)
         {
             List<string> boxes = new List<string>();
             System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
@@ -44,7 +44,7 @@ namespace T3Kindoms.Tests
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
                 {
                     boxes.Add(Field<string>(box, "msgbox_text"));
-                    box.DialogResult = answer;
+                    box.DialogResult = DialogResult.OK;
                 }
             };
             closer.Start();
