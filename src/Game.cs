@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.IO;
+using T3Kindoms.Com.Peldaria.Utils;
 
 namespace T3Kindoms
 {
@@ -124,7 +125,7 @@ namespace T3Kindoms
 
         public static void Findheroname(int hero1, int hero2)
         {
-            news = "您发布了一个初级招贤令，武将『" + heroName[Search(heroID, heroID.Length, hero2)] + "』-『" + heroName[Search(heroID, heroID.Length, hero1)] + "』-前来投奔。";
+            news = "您发布了一个初级招贤令，武将『" + Utils.CodeToName(hero2.ToString()) + "』-『" + Utils.CodeToName(hero1.ToString()) + "』-前来投奔。";
            
            
                 }

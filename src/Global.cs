@@ -76,6 +76,7 @@ namespace T3Kindoms
                 reqStream.Write(bs, 0, bs.Length);
                 reqStream.Close();
             }
+            html = "";
             try
             {
                 HttpWebResponse res = (HttpWebResponse)req.GetResponse();
@@ -135,6 +136,7 @@ namespace T3Kindoms
                 reqStream.Write(bs, 0, bs.Length);
                 reqStream.Close();
             }
+            html = "";
             try
             {
                 HttpWebResponse res = (HttpWebResponse)req.GetResponse();
@@ -375,7 +377,7 @@ namespace T3Kindoms
                 _str = allStr.Substring(startIndex, allStr.Length - startIndex);
                 if (IsTrue)
                 {
-                    _str = _str.Substring(1, _str.Length - 2);
+                    _str = _str.Length < 2 ? "" : _str.Substring(1, _str.Length - 2);
                 }
 
 
@@ -410,7 +412,7 @@ namespace T3Kindoms
                 _str = allStr.Substring(startIndex, endIndex - startIndex);
                 if (IsTrue)
                 {
-                    _str = _str.Substring(1, _str.Length - 2);
+                    _str = _str.Length < 2 ? "" : _str.Substring(1, _str.Length - 2);
                 }
             }
             return _str;
@@ -464,7 +466,7 @@ namespace T3Kindoms
             byte[] byStr = System.Text.Encoding.UTF8.GetBytes(str);
             for (int i = 0; i < byStr.Length; i++)
             {
-                sb.Append(@"%" + Convert.ToString(byStr[i], 16));  //Convert.ToString(byStr[i],8) 最后是8就编码8进制字符串，10就编码10进制字符串，16就编码16进制字符串
+                sb.Append(@"%" + Convert.ToString(byStr[i], 16).PadLeft(2, '0'));  //Convert.ToString(byStr[i],8) 最后是8就编码8进制字符串，10就编码10进制字符串，16就编码16进制字符串
             }
 
             return (sb.ToString());

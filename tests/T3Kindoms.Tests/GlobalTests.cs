@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -48,6 +49,10 @@ namespace T3Kindoms.Tests
                 Assert.Equal("GET  sid=abc", new StreamReader(Global.getStream(url, "GET", "")).ReadToEnd());
                 Assert.Equal("GET  ", Global.GetHtml2(url, "GET", ""));
             }
+            string failed = null;
+            List<string> boxes = Support.Pump(() => failed = Global.GetHtml(url, "GET", "") + "|" + Global.GetHtml2(url, "GET", ""), () => failed != null);
+            Assert.Equal("|", failed);
+            Assert.Equal(new[] { "ConnectFailure", "ConnectFailure" }, boxes);
         }
 
         [Fact]
