@@ -17,38 +17,38 @@ namespace T3Kindoms
 
         public static string[] heroName = new string[] { "单经", "夏侯威", "州泰", "朱灵", "朱治", "张南", "杨任", "邹靖", "丁原", "戴陵", "樊能", "夏侯德", "李丰", "程银", "李傕", "管亥", "金牌使者", "崔钧", "曹叡", "韩馥", "张虎", "公孙越", "周昂", "月瑶", "李通", "兀突骨", "董袭", "孙观", "阎行", "马玩", "张横", "李异", "鲍隆", "吕虔", "蒋舒", "金旋", "带来洞主", "裴元绍", "程秉", "郭攸之", "严畯", "桓阶", "曹熊", "蒋干", "何晏", "谯周", "陈表", "傅彤", "田畴", "孙歆", "文虎", "王匡", "焦触", "孙峻", "桥蕤", "季雍", "夏侯恩", "韩德", "雷薄", "董荼那", "武安国", "邢道荣", "唐咨", "郭攸之", "陈武", "张苞", "诸葛尚", "曹洪", "韩当", "廖化", "樊稠", "全琮", "孙礼", "牛金", "王基", "高览", "曹纯", "张英", "文钦", "王凌", "王双", "张燕", "潘凤", "忙牙长", "费诗", "陈珪", "眭固", "郭奕", "侯成", "刘封", "乐进", "朱然", "公孙渊", "王贺", "韩巍", "郭汜", "臧霸", "马云禄", "周泰", "文丑", "张任", "甘宁", "公孙瓒", "曹仁", "马腾", "吕玲绮", "严颜", "李典", "关平", "鲍三娘", "沙摩柯", "羊祜", "文鸯", "关索", "关凤", "成廉", "步婉", "孙尚香", "蒋义渠", "刘璝", "留略", "胡奋", "马铁", "祖茂", "陈式", "沈莹", "刘辟", "朱异", "韩暹", "程远志", "刘盘", "雷铜", "石苞", "皇甫谧", "荀爽", "应瑒", "陈到", "张卫", "吴班", "张曼成", "胡烈", "乐綝", "冯习", "张允", "张勋", "淳于琼", "马休", "朱褒", "孙翊", "严白虎", "谭雄", "秦朗", "区星", "曹性", "穆顺", "王韬", "李孚", "阎象", "傅巽", "桥玄", "陈寿", "荀勖", "张绍", "王粲", "刘禅", "郭援", "高沛", "伍延", "宋谦", "韩忠", "陈横", "谢旌", "于诠", "袁尚", "孙仲", "桥玄", "夏侯覇", "马忠", "周仓", "关兴", "司马朗", "邓茂", "波才", "夏侯尚", "张嶷", "毌丘俭", "凌统", "张承", "潘璋", "王伉", "凌操", "臧覇", "傅佥", "方悦", "徐质", "金环三结", "糜芳", "胡车児", "毛玠", "胡轸", "陈琳", "梁习", "公孙度", "马元义", "宋宪", "华雄", "文聘", "曹爽", "韩遂", "于禁", "程普", "郝昭", "曹彰", "麴义", "吕岱", "诸葛诞", "徐荣", "庞德", "纪灵", "孟获", "花鬘", "徐晃", "魏续", "步协", "刘劭", "费耀", "曹丕", "牵弘", "留平", "杨肇", "苏飞", "孙异", "全端", "杨济", "杨秋", "邹丹", "司马伷", "贾范", "霍峻", "曹霖", "周善", "卫臻", "孙皎", "高干", "张特", "步骘", "陈骞", "冷苞", "王颀", "卫瓘", "吾粲", "张悌", "阿会喃", "孙休", "王戎", "吕旷", "程武", "桥瑁", "王修", "刘琦", "张邈", "周鲂", "吴纲", "蒋济", "陈震", "樊建", "关靖", "党均", "张缉", "向朗", "孔胄", "韩嵩", "廖立", "邵悌", "夏侯令女", "杨弘", "蹇硕", "荀顗", "侯选", "蒋班", "孙登", "温恢", "王甫", "荀顗", "公孙康", "孔融", "简雍", "杨修", "伊籍", "孙韶", "朱儁", "孙瑜", "骆统", "向宠", "黄祖", "吾彦", "成公英", "胡质", "杨仪", "张春华", "王异", "刘焉", "许攸", "逢纪", "王允", "戏志才", "桓范", "董昭", "华歆", "张松", "牛辅", "马良", "蔡文姬", "小乔", "郭嘉", "锺会", "法正", "沮授", "贾逵", "黄权", "荀攸", "邓芝", "程昱", "马谡", "蔡琰", "贾充", "董允", "虞翻", "徐氏", "甄氏", "张鲁", "费祎", "步阐", "阎柔", "鲁淑", "赵累", "张济", "胡遵", "辛评", "吴景", "田楷", "赵统", "黄崇", "赵弘", "袁熙", "梁兴", "盛曼", "管辂", "董承", "吉平", "曹昂", "公孙范", "张杨", "牵招", "司马攸", "诸葛瞻", "司马孚", "司马炎", "王经", "木鹿大王", "虞汜", "陈矫", "刘谌", "胡济", "袁遗", "沮鹄", "曹髦", "吕凯", "张休", "魏讽", "薛莹", "孟宗", "魏攸", "滕修", "濮阳兴", "薛综", "王累", "蒋斌", "孙亮", "陆绩", "华核", "张温", "秦宓", "韦昭", "裴秀", "灵帝", "周昕", "毌丘甸", "诸葛乔", "刘繇", "杨怀", "焦彝", "诸葛乔", "张绣", "曹植", "王朗", "司马昭", "陈登", "张宝", "李肃", "郭图", "韩浩", "蒯良", "刘虞", "徐邈", "娄圭", "夏侯和", "辛毗", "王肃", "糜竺", "吴国太", "阎圃", "楼玄", "荀谌", "崔琰", "张让", "蔡瑁", "锺离牧", "段煨", "曹婴", "伦直", "大乔", "刘表", "陈宫", "颜良", "黄盖", "徐盛", "郭淮", "卢植", "审配", "徐庶", "鲁肃", "司马师", "张梁", "蒋琬", "孟达", "诸葛瑾", "曹冲", "李儒", "荀彧", "陶谦", "董和", "田丰", "顾雍", "蔡邕", "龚都", "严政", "卜己", "董旻", "李蒙", "杨奉", "严纲", "杨祚", "公孙晃", "韩起", "卑衍", "吕翔" };
 
-        public static byte[] long2bytes(short head, long uids)
+        public static byte[] long2bytes(short head, long uid)
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms);
 
-            writer.Write(uids);
+            writer.Write(uid);
             writer.Write(head);
-            writer.Write((int)14);
+            writer.Write(14);
             ms.Flush();
             ms.Close();
-            byte[] dd = ms.ToArray();
-            Array.Reverse(dd);
-            return dd;
+            byte[] bytes = ms.ToArray();
+            Array.Reverse(bytes);
+            return bytes;
         }
 
-        public static byte[] long2bytes(short head, long uids, int type)
+        public static byte[] long2bytes(short head, long uid, int type)
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms);
-            writer.Write((int)0);
+            writer.Write(0);
             writer.Write(type);
-            writer.Write(uids);
+            writer.Write(uid);
             writer.Write(head);
-            writer.Write((int)22);
+            writer.Write(22);
             ms.Flush();
             ms.Close();
 
-            byte[] dd = ms.ToArray();
+            byte[] bytes = ms.ToArray();
             //要反转才行
-            Array.Reverse(dd);
+            Array.Reverse(bytes);
 
-            return dd;
+            return bytes;
         }
 
         public static byte[] int2bytes(short head, params int[] pars)
@@ -62,28 +62,28 @@ namespace T3Kindoms
             }
 
             writer.Write(head);
-            writer.Write((int)(pars.Length * 4 + 6));
+            writer.Write(pars.Length * 4 + 6);
             ms.Flush();
             ms.Close();
 
-            byte[] dd = ms.ToArray();
+            byte[] bytes = ms.ToArray();
             //要反转才行
-            Array.Reverse(dd);
+            Array.Reverse(bytes);
 
-            return dd;
+            return bytes;
         }
 
         public static void PVP_fight(string url, string uid)
         {
 
-            byte[] send = Game.wc.UploadData(url, "POST", long2bytes(27003, Int64.Parse(uid)));
+            byte[] reply = Game.wc.UploadData(url, "POST", long2bytes(27003, Int64.Parse(uid)));
             byte[] bytes1 = new byte[34];
-            System.Array.Copy(send, bytes1, 34);
+            System.Array.Copy(reply, bytes1, 34);
             Array.Reverse(bytes1);
             MemoryStream ms1 = new MemoryStream(bytes1);
             BinaryReader reader1 = new BinaryReader(ms1);
             int pvpusetime = reader1.ReadInt32();
-            int pvpremoveslivercoins = reader1.ReadInt32();
+            int pvpgainsilver = reader1.ReadInt32();
             int pvpgainexp = reader1.ReadInt32();
             int pvplosetimes = reader1.ReadInt32();
             int pvpwintimes = reader1.ReadInt32();
@@ -94,7 +94,7 @@ namespace T3Kindoms
             {
                 pvpresult = "失败，";
             }
-            news = "PVP战斗结果：" + pvpresult + "获得经验：" + pvpgainexp + "，获得银两：" + pvpremoveslivercoins + "。您目前的战绩为：胜" + pvpwintimes + "场，负" + pvplosetimes + "场。";
+            news = "PVP战斗结果：" + pvpresult + "获得经验：" + pvpgainexp + "，获得银两：" + pvpgainsilver + "。您目前的战绩为：胜" + pvpwintimes + "场，负" + pvplosetimes + "场。";
 
 
 
@@ -134,9 +134,9 @@ namespace T3Kindoms
 
         public static void Gettoken(string url)
         {
-            byte[] send = Game.wc.UploadData(url, "POST", int2bytes(10801));
-            Array.Reverse(send);
-            MemoryStream ms = new MemoryStream(send);
+            byte[] reply = Game.wc.UploadData(url, "POST", int2bytes(10801));
+            Array.Reverse(reply);
+            MemoryStream ms = new MemoryStream(reply);
             BinaryReader reader = new BinaryReader(ms);
             arenatoken = reader.ReadInt32(); walknpc = reader.ReadInt32(); pvptoken = reader.ReadInt32(); pvetoken = reader.ReadInt32();
         }
@@ -145,9 +145,9 @@ namespace T3Kindoms
         {
             if (walknpc > 0)
             {
-                byte[] send = Game.wc.UploadData(url, "POST", long2bytes(10805, uid, 12));
+                byte[] reply = Game.wc.UploadData(url, "POST", long2bytes(10805, uid, 12));
                 byte[] bytes1 = new byte[10];
-                System.Array.Copy(send, bytes1, 10);//复制字节数组
+                System.Array.Copy(reply, bytes1, 10);//复制字节数组
                 Array.Reverse(bytes1);
                 MemoryStream ms1 = new MemoryStream(bytes1);
                 BinaryReader reader1 = new BinaryReader(ms1);
@@ -159,20 +159,19 @@ namespace T3Kindoms
             }
         }
 
-        public static byte[] SendPostData(string url, string methord, byte[] data)
+        public static byte[] SendPostData(string url, string method, byte[] data)
         {
-            byte[] send = Game.wc.UploadData(url, methord, data);
-            return send;
+            return Game.wc.UploadData(url, method, data);
         }
 
         public static void DailySignIn(string url)
         {
-            byte[] send = SendPostData(url, "POST", Game.int2bytes(11212, DateTime.Now.Day));
+            SendPostData(url, "POST", Game.int2bytes(11212, DateTime.Now.Day));
         }
 
         public static void GetVipGift(string url)
         {
-            byte[] send = SendPostData(url, "POST", Game.int2bytes(28019));
+            SendPostData(url, "POST", Game.int2bytes(28019));
         }
     }
 }
