@@ -170,7 +170,7 @@ namespace T3Kindoms
             string Pattern = "[0-9]{10}";
             Regex re = new Regex(Pattern);
             Match match = re.Match(result);
-            return match.Value.ToString();
+            return match.Value;
         }
 
         public static string qq = "";
@@ -199,7 +199,7 @@ namespace T3Kindoms
             int hash = 5381;
             for (int i = 0, len = skey.Length; i < len; ++i)
             {
-                hash += (hash << 5) + (int)skey[i];
+                hash += (hash << 5) + skey[i];
             }
             return hash & 0x7fffffff;
         }
@@ -363,7 +363,7 @@ namespace T3Kindoms
         }
 
         //截取开始到字符串末尾，以及是否去掉两端各一个字符
-        public static string SubStrByStartStrAndEndStr(string allStr, string startStr, bool IsTrue)
+        public static string SubStrByStartStrAndEndStr(string allStr, string startStr, bool IsTrim)
         {
             string _str = "";
             if (!string.IsNullOrEmpty(allStr) && (allStr.Length >= startStr.Length))
@@ -375,7 +375,7 @@ namespace T3Kindoms
                 }
                 startIndex += startStr.Length;
                 _str = allStr.Substring(startIndex, allStr.Length - startIndex);
-                if (IsTrue)
+                if (IsTrim)
                 {
                     _str = _str.Length < 2 ? "" : _str.Substring(1, _str.Length - 2);
                 }
@@ -391,9 +391,9 @@ namespace T3Kindoms
         /// <param name="allStr"></param>
         /// <param name="startStr"></param>
         /// <param name="endStr"></param>
-        /// <param name="IsTrue">是否去掉截取的两端所带纠错符</param>
+        /// <param name="IsTrim">是否去掉截取的两端所带纠错符</param>
         /// <returns></returns>
-        public static string SubStrByStartStrAndEndStr(string allStr, string startStr, string endStr, bool IsTrue)
+        public static string SubStrByStartStrAndEndStr(string allStr, string startStr, string endStr, bool IsTrim)
         {
             string _str = "";
             if (!string.IsNullOrEmpty(allStr) && (allStr.Length >= (startStr.Length + endStr.Length)))
@@ -410,7 +410,7 @@ namespace T3Kindoms
                     return "";
                 }
                 _str = allStr.Substring(startIndex, endIndex - startIndex);
-                if (IsTrue)
+                if (IsTrim)
                 {
                     _str = _str.Length < 2 ? "" : _str.Substring(1, _str.Length - 2);
                 }
