@@ -67,22 +67,20 @@ namespace T3Kindoms
             PubList entity = new PubList(SendMessage.Write(posturl, 10615, new int[] { 1 }));
             if (entity.feedback == 1000)
             {
-                string art = Utils.CodeToName(entity.heroCode1.ToString());
-                ListViewItem list1 = new ListViewItem(art, 0);
-                list1.ForeColor = Utils.CodeToColor(entity.heroCode1.ToString());
+                ListViewItem item1 = new ListViewItem(Utils.CodeToName(entity.heroCode1.ToString()), 0);
+                item1.ForeColor = Utils.CodeToColor(entity.heroCode1.ToString());
                 // BeginUpdate and EndUpdate keep the list from redrawing between the two
                 // additions. EnsureVisible scrolls to the newest entry.
                 listView1.BeginUpdate();
-                listView1.Items.Add(list1);
+                listView1.Items.Add(item1);
 
-                string boys = Utils.CodeToName(entity.heroCode2.ToString());
-                ListViewItem list2 = new ListViewItem(boys, 1);
-                list2.ForeColor = Utils.CodeToColor(entity.heroCode2.ToString());
-                listView1.Items.Add(list2);
-                list2.EnsureVisible();
+                ListViewItem item2 = new ListViewItem(Utils.CodeToName(entity.heroCode2.ToString()), 1);
+                item2.ForeColor = Utils.CodeToColor(entity.heroCode2.ToString());
+                listView1.Items.Add(item2);
+                item2.EnsureVisible();
                 listView1.EndUpdate();
 
-                if (list1.ForeColor == Color.Red || list2.ForeColor == Color.Red)
+                if (item1.ForeColor == Color.Red || item2.ForeColor == Color.Red)
                 {
                     // The timer is stopped before the modal box appears, because a Windows Forms
                     // timer keeps ticking while a message box is open.
@@ -94,7 +92,7 @@ namespace T3Kindoms
                 // stop it.
                 if (bluecheck.Checked)
                 {
-                    if (list1.ForeColor == Color.Blue || list2.ForeColor == Color.Blue)
+                    if (item1.ForeColor == Color.Blue || item2.ForeColor == Color.Blue)
                     {
                         recruitTimer.Stop();
                         MessageBox.Show("恭喜获得蓝色武将，请前往酒馆招募！");

@@ -57,10 +57,9 @@ namespace T3Kindoms
         {
             // Request 11206 with arguments {1, 0} reads the current state. The returned time is
             // divided by 1000 before Utils.StoHMS formats it.
-            RobInfo list1 = new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 1, 0 }));
-            this.ids = list1.actIDs;
-            string s = Utils.StoHMS(list1.time/1000);
-            this.cChooselbl.Text = "距离截粮结束还有" + s + "，当前截粮的选择为：";
+            RobInfo info = new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 1, 0 }));
+            this.ids = info.actIDs;
+            this.cChooselbl.Text = "距离截粮结束还有" + Utils.StoHMS(info.time/1000) + "，当前截粮的选择为：";
             // Assumes the reply carries at least three IDs, each within 0–9.
             this.robbtn1.Text = this.robavailable[this.ids[0]];
             this.robbtn1.ForeColor = this.RobColor(this.ids[0]);
@@ -68,11 +67,11 @@ namespace T3Kindoms
             this.robbtn2.ForeColor = this.RobColor(this.ids[1]);
             this.robbtn3.Text = this.robavailable[this.ids[2]];
             this.robbtn3.ForeColor = this.RobColor(this.ids[2]);
-            if (list1.actID > 0)
+            if (info.actID > 0)
             {
                 // IndexOf returns -1 when actID is not among the three IDs. In that case no case
                 // matches and no button is checked.
-                switch (Array.IndexOf<int>(this.ids, list1.actID))
+                switch (Array.IndexOf(this.ids, info.actID))
                 {
                     case 0:
                         this.robbtn1.Checked = true;
@@ -98,22 +97,22 @@ namespace T3Kindoms
         /// </summary>
         private Color RobColor(int id)
         {
-            Color red = Color.White;
+            Color color = Color.White;
             switch (id % 3)
             {
                 case 0:
-                    red = Color.Red;
+                    color = Color.Red;
                     break;
 
                 case 1:
-                    red = Color.Green;
+                    color = Color.Green;
                     break;
 
                 case 2:
-                    red = Color.Blue;
+                    color = Color.Blue;
                     break;
             }
-            return red;
+            return color;
         }
 
         private void confirmbtn_Click(object sender, EventArgs e)
@@ -125,17 +124,17 @@ namespace T3Kindoms
             {
                 // Request 11206 with arguments {2, id} switches to the chosen option. The reply is
                 // parsed but not otherwise used here.
-                RobInfo list1 = new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 2, this.ids[0] }));
+                new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 2, this.ids[0] }));
                 this.Close();
             }
             else if ((this.robbtn2.Checked && this.robbtn2.Enabled) && (MessageBox.Show("修改截粮会重新计时，确认修改吗？", "确认", MessageBoxButtons.OKCancel) == DialogResult.OK))
             {
-                RobInfo list2 = new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 2, this.ids[1] }));
+                new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 2, this.ids[1] }));
                 this.Close();
             }
             else if ((this.robbtn3.Checked && this.robbtn3.Enabled) && (MessageBox.Show("修改截粮会重新计时，确认修改吗？", "确认", MessageBoxButtons.OKCancel) == DialogResult.OK))
             {
-                RobInfo list3 = new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 2, this.ids[2] }));
+                new RobInfo(SendMessage.Write(this.posturl, 11206, new int[] { 2, this.ids[2] }));
                 this.Close();
             }
             else
